@@ -74,6 +74,22 @@ namespace AndroidPlugin {
 		}
 
 
+		/// <summary>
+		/// Uses slot 1, whose signature takes a string and three ints: id, provider, type and
+		/// position, with the game's enums.
+		/// </summary>
+		public static void addAdView (string id, global::AdProvider provider, global::AdType type, global::AdPos position) {
+
+			jvalue[] args = new jvalue[4];
+			args [0].l = AndroidJNI.NewStringUTF (id);
+			args [1].i = (int)provider;
+			args [2].i = (int)type;
+			args [3].i = (int)position;
+
+			AndroidJNI.CallStaticVoidMethod (classID, methods [1], args);
+		}
+
+
 			
 
 		/// <summary>

@@ -141,6 +141,44 @@ namespace AndroidPlugin  {
 			AndroidJNI.CallStaticVoidMethod (classID, methods [8], args);
 		}
 
+
+		public static int getAndroidSDKVersion () {
+
+			return AndroidJNI.CallStaticIntMethod (classID, methods [11], noArgs);
+		}
+
+
+		public static string getUniqueID () {
+
+			return AndroidJNI.CallStaticStringMethod (classID, methods [12], noArgs);
+		}
+
+
+		public static string deviceUniqueIdentifier {
+
+			get { return getUniqueID (); }
+		}
+
+
+		/// <summary>
+		/// The Java side has no method for this: an Amazon device is one whose model name begins
+		/// with "Amazon".
+		/// </summary>
+		public static bool IsAmazon () {
+
+			return SystemInfo.deviceModel.StartsWith ("Amazon");
+		}
+
+
+		/// <summary>
+		/// Puts the screen back to full screen, for example after the keyboard closes; the Java side
+		/// has no method for it.
+		/// </summary>
+		public static void SetFullScreenAsync () {
+
+			Screen.fullScreen = true;
+		}
+
 	}
 
 }

@@ -335,7 +335,7 @@ public class MagmaIntroScreen : MonoBehaviour {
 			go.GetComponent<IntroScreenButton> ().itemFromApi = apiPreHome.items[i];
 			// The zero-padded index makes the names sort in list order, which UIGrid uses when
 			// sorting is enabled.
-			go.name = Nix.Text.Utils.int2String0000(i) + "button";
+			go.name = Common.int2String0000(i) + "button";
 			// Icons load one frame later through the image cache, which fills the button.
 			StartCoroutine (getAppIcon (0.01f, go, apiPreHome.items[i].iconurl, apiPreHome.items[i].name, apiPreHome.items[i].url));
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AndroidPlugin;
-using SimpleJson;
 using Ionic.Zlib;
 
 public class MyEventHandler : EventHandler
@@ -59,6 +58,11 @@ public class MyEventHandler : EventHandler
 		
 	}
 	
+	public override void GameServices_onAchievementsLoaded(int statusCode, System.Collections.Generic.List<GameServices.Achievement> data)
+	{
+		
+	}
+	
 	public override void GameServices_onStateLoaded(int statusCode, int stateKey, byte[] data)
 	{
         PluginScript.Instance.DataCloud(data);
@@ -75,18 +79,18 @@ public class MyEventHandler : EventHandler
 
     }
 
-    public override void Inapp_onItemPurchaseOK(string itemId)
+    public override void Inapp_onPurchaseOk(string itemId)
     {
         // The purchase result and item id are passed to PluginScript.
         PluginScript.Instance.transaction(true, InAppType.InAppBuyed, itemId);
     }
 
-    public override void Inapp_onItemPurchaseNOK(string itemId)
+    public override void Inapp_onPurchaseNOK(string itemId)
     {
         PluginScript.Instance.transaction(false, InAppType.InAppFailed, itemId);
     }
 
-    public override void Inapp_onItemPurchaseRefunded(string itemId)
+    public override void Inapp_onPurchaseRefunded(string itemId)
     {
         PluginScript.Instance.transaction(true, InAppType.InAppRestored, itemId);
     }

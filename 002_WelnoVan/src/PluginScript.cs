@@ -308,7 +308,7 @@ public class PluginScript : MonoBehaviour
         {
             if (percent >= 100)
             {
-                GameServices.Achievements.unlock(idAchievement);
+                GameServices.unlockAchievement(idAchievement);
             }
         }
     }
@@ -328,7 +328,7 @@ public class PluginScript : MonoBehaviour
         }
         if (percent >= 100)
         {
-            GameServices.Achievements.unlock(listAchievements[idAchievement].idAndroid);
+            GameServices.unlockAchievement(listAchievements[idAchievement].idAndroid);
         }
     }
 
@@ -342,7 +342,7 @@ public class PluginScript : MonoBehaviour
         {
             return;
         }
-        GameServices.Achievements.increment(listAchievements[idAchievement].idAndroid, value);
+        GameServices.incrementAchievement(listAchievements[idAchievement].idAndroid, value);
     }
     /// <summary>
     /// Always returns -1, whether or not the player is signed in.
@@ -364,7 +364,7 @@ public class PluginScript : MonoBehaviour
     /// </summary>
     public void submitScore(string idLeaderboard, int score)
     {
-        GameServices.Leaderboards.submitScore(idLeaderboard, score);
+        GameServices.submitScore(idLeaderboard, score);
     }
 
     /// <summary>
@@ -377,7 +377,7 @@ public class PluginScript : MonoBehaviour
             return;
         }
 
-        GameServices.Leaderboards.submitScore(listLeaderboards[idLeaderboard].idAndroid, score);
+        GameServices.submitScore(listLeaderboards[idLeaderboard].idAndroid, score);
     }
 
     public void showLeaderboardAchievements()
@@ -389,11 +389,11 @@ public class PluginScript : MonoBehaviour
     }
 	
 	public void showAchievements(){
-			GameServices.Achievements.show();
+			GameServices.showAchievements();
 	}
 	
 	public void showLeaderboards(){
-			GameServices.Leaderboards.showAll();
+			GameServices.showLeaderboards();
 	}
 	
     public void GPGSLogin()
@@ -506,7 +506,7 @@ public class PluginScript : MonoBehaviour
         AndroidPlugin.Core.showBrowser("http://m.facebook.com/" + idPage);
     }
 	public void share(string msg, string subject, string title, string urlFacebook){
-        AndroidPlugin.Core.share(msg, subject, title, urlFacebook);
+        AndroidPlugin.Core.share(msg, subject, title);
 	}
     GameObject targetSIA;
     string callbackSIA;
@@ -552,7 +552,7 @@ public class PluginScript : MonoBehaviour
             return;
         if (AndroidPlugin.GameServices.isSignedIn())
         {
-            AndroidPlugin.GameServices.AppState.load(0);
+            AndroidPlugin.GameServices.loadFromCloud(0);
         }
     }
 
@@ -589,7 +589,7 @@ public class PluginScript : MonoBehaviour
 			return;
         // Always writes to slot 0, the same slot initCloud loads. The length argument is ignored
         // and the whole array is sent.
-        AndroidPlugin.GameServices.AppState.updateImmediate(0, data);
+        AndroidPlugin.GameServices.saveToCloud(0, data);
     }
 
 #endregion

@@ -37,6 +37,7 @@ public class zalrivia : MonoBehaviour {
 
 
     void Start () {
+		StartZALRIVIA();
 	}
 	
 	IEnumerator DelayedZALRIVIAStartForDebug() {

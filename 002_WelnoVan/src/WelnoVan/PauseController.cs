@@ -204,7 +204,7 @@ namespace WelnoVan
 			PausingListing pausing_listing = new PausingListing(this);
 			FlagTest	   flag_test = new FlagTest(activeFilterMask);
 
-			if(flag_test.Has((int)ActiveFilterMask.AffectPauseLayer)) {
+			if(flag_test.Has((int)ActiveFilterMask.LayerFilter)) {
 				pausing_listing.SetSelectedList(layerPausing);
 				// Layers run 0 to 31; an object on layer 8 tests bit 256 of the mask.
 				if(HasBitFlags(selectedLayers, 1 << game_object.layer)) {
@@ -212,7 +212,7 @@ namespace WelnoVan
 				}
 			}
 
-			if(flag_test.Has((int)ActiveFilterMask.AffectPauseTag)) {
+			if(flag_test.Has((int)ActiveFilterMask.TagsFilter)) {
 				pausing_listing.SetSelectedList(tagPausing);
 				// Exact, case-sensitive match on the tag string.
 				if(gameObjectTags.Contains(game_object.tag)) {
@@ -220,12 +220,12 @@ namespace WelnoVan
 				}
 			}
 
-			if(flag_test.Has((int)ActiveFilterMask.AffectPauseGameObject)) {
+			if(flag_test.Has((int)ActiveFilterMask.GameObjectsFilter)) {
 				pausing_listing.SetSelectedList(gameObjectPausing);
 				foreach(GameObjectAttributes attribs in gameObjectAttributes) {
 					// Matched by reference; a GameObject listed twice gets added twice.
 					if(attribs.gameObject == game_object) {
-							if(attribs.affects == GameObjectAttributes.PausingAffects.OnlyGameObject) {
+							if(attribs.affects == GameObjectAttributes.PausingAffects.TheGameObject) {
 								pausing_listing.SelectedList.AddRange(GetPauseIntepretors(game_object));
 							} else if(attribs.affects == GameObjectAttributes.PausingAffects.GameObjectAndChildren) {
 								// The list starts with the object itself, then its descendants
@@ -246,7 +246,7 @@ namespace WelnoVan
 				}
 			}
 
-			if(flag_test.Has((int)ActiveFilterMask.AffectPauseBehaviour)) {
+			if(flag_test.Has((int)ActiveFilterMask.BehaviourFilter)) {
 				pausing_listing.SetSelectedList(behaviourPausing);
 				foreach(TypeAttributes type_attrib in selectedTypes) {
 					if(type_attrib.script){
@@ -254,7 +254,7 @@ namespace WelnoVan
 						// type name is found.
 						Component component = game_object.GetComponent(type_attrib.script.name);
 						if(component) {
-							if(type_attrib.affects == TypeAttributes.PausingAffects.OnlyTheScript) {
+							if(type_attrib.affects == TypeAttributes.PausingAffects.JustThisBehaviour) {
 								pausing_listing.SelectedList.Add(GetPauseIntepretor(component));
 							} else if(type_attrib.affects == TypeAttributes.PausingAffects.TheGameObject) {
 								pausing_listing.SelectedList.AddRange(GetPauseIntepretors(game_object));
@@ -274,7 +274,7 @@ namespace WelnoVan
 				}
 			}
 
-			if(flag_test.Has((int)ActiveFilterMask.AffectPauseCustomFilter)) {
+			if(flag_test.Has((int)ActiveFilterMask.CustomFilter)) {
 				pausing_listing.SetSelectedList(customFilterPausing);
 				// Look for all custom FILTERS that are valid first
 				foreach(PauseCustomFilter filter in customFilters) {

@@ -1,0 +1,7 @@
+namespace Example
+{
+	public static class BallSelectionScene
+	{
+		public static void Build() { throw new System.NotImplementedException("BallSelectionScene"); }
+	}
+}
