@@ -48,7 +48,7 @@ namespace UnityEngine
 		static bool Serialized(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsNotSerialized) return false;
-			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+			if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType.IsInterface || f.FieldType == typeof(object)) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
 
