@@ -90,7 +90,8 @@ namespace Example
 
 			Collider ballCollider = ball.GetComponent<Collider>();
 			GameObject near = GameObject.Find("CubeChangementCamera");
-			ball.transform.position = near.transform.position;
+			float aim = ball.transform.position.x;
+			ball.transform.position = new Vector3(aim, near.transform.position.y, near.transform.position.z);
 			near.SendMessage("OnTriggerExit", ballCollider, SendMessageOptions.DontRequireReceiver);
 			Player.Run(0.5f, Frame);
 
@@ -104,7 +105,7 @@ namespace Example
 			Player.Run(0.5f, Frame);
 
 			GameObject under = GameObject.Find("CubeColliderUnder");
-			ball.transform.position = under.transform.position;
+			ball.transform.position = new Vector3(aim, under.transform.position.y, under.transform.position.z);
 			under.SendMessage("OnTriggerExit", ballCollider, SendMessageOptions.DontRequireReceiver);
 			foreach (GameObject pin in rack.pins.Where(p => p != null)) pin.GetComponent<Rigidbody>().Sleep();
 			return true;

@@ -32,8 +32,9 @@ public class MainCameraGame : MonoBehaviour {
 
 	private Vector3 ballStartPosition;
 	private Quaternion ballStartRotation;
-	// Pins standing when the current throw started.
+	// Pins standing when the current throw started, and whether they are a full rack not yet thrown at.
 	private int pinsBeforeThrow = 10;
+	private bool freshRack = true;
 	private bool replaying;
 
 	void Start () {
@@ -84,13 +85,14 @@ public class MainCameraGame : MonoBehaviour {
 		player.Score.submitScore(player.CurrentFrame, player.CurrentThrow, pinsBeforeThrow - standing);
 		player.Score.computeScore();
 
-		// A full rack cleared is a strike; a rack already hit and then cleared is a spare.
-		if (standing == 0 && pinsBeforeThrow == 10) {
+		// A fresh rack cleared is a strike; a rack already thrown at and then cleared is a spare.
+		if (standing == 0 && freshRack) {
 			Common.addStrikeCount();
 		} else if (standing == 0) {
 			Common.addSpareCount();
 		}
 		pinsBeforeThrow = standing;
+		freshRack = false;
 
 		ScoreManager.instance.nextFrameAndThrow();
 		ScoreManager.instance.displayScore();
@@ -149,6 +151,7 @@ public class MainCameraGame : MonoBehaviour {
 		Destroy(currentPins);
 		currentPins = rack;
 		pinsBeforeThrow = 10;
+		freshRack = true;
 	}
 
 	/// <summary>

@@ -21,7 +21,9 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "WelnoVan");
+		static string dataPath = Path.Combine(Path.GetTempPath(), "WelnoVan");
+		/// <summary>A folder that exists, as on the device.</summary>
+		public static string persistentDataPath { get { Directory.CreateDirectory(dataPath); return dataPath; } set { dataPath = value; } }
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static string loadedLevelName { get; internal set; }
