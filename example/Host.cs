@@ -201,7 +201,16 @@ namespace Example
 			seenUrls = Player.OpenedURLs.Count;
 			if (Player.QuitRequested) output.WriteLine("quit");
 			output.WriteLine("[" + Application.loadedLevelName + "]");
-			foreach (string text in Screen()) output.WriteLine("  " + text);
+			// Runs of short labels (keys, score cells) share a line.
+			string run = null;
+			foreach (string text in Screen())
+			{
+				if (text.Length <= 3) { run = run == null ? text : run + " " + text; continue; }
+				if (run != null) output.WriteLine("  " + run);
+				run = null;
+				output.WriteLine("  " + text);
+			}
+			if (run != null) output.WriteLine("  " + run);
 		}
 	}
 }

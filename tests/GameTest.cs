@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,8 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Player.Reset();
+		// GlobalVariables is a plain singleton that outlives the engine's reset.
+		typeof(GlobalVariables).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		host = new Host(serverLog);
 	}
 

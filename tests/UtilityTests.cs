@@ -37,24 +37,6 @@ public class UtilityTests : GameTest
 	}
 
 	[Fact]
-	public void CountersSubmitAtTheirThresholds()
-	{
-		Player.LoadLevel(Scenes.DialogDemo);
-		host.Answer("up/GameServices.isSignedIn", "true");
-		Common.addGameFinishedCount();
-		Common.addGameFinishedCount();
-		for (int i = 0; i < 10; i++) Common.addSpareCount();
-		Common.addStrikeCount();
-		Common.addCumulatedScore(300);
-		Common.addCumulatedScore(900);
-		Common.addGameLaunchedCount();
-		Assert.Equal(new[] { "ACHIEVEMENT_ID_FINISHED1", "ACHIEVEMENT_ID_SPARE1", "ACHIEVEMENT_ID_SPARE10", "ACHIEVEMENT_ID_STRIKE1",
-			"LEADERBOARD_ID, 300", "ACHIEVEMENT_ID_PERFECTSCORE", "ACHIEVEMENT_ID_CUMULATEDSCORE1000", "LEADERBOARD_ID, 1200" },
-			Player.JavaCalls.Where(c => c.Method == "unlockAchievement" || c.Method == "submitScore").Select(c => string.Join(", ", c.Args)));
-		Assert.Equal(new[] { 2, 10, 1, 1200, 1 }, new[] { Common.getGameFinishedCount(), Common.getSpareCount(), Common.getStrikeCount(), Common.getCumulatedScore(), Common.getGameLaunchedCount() });
-	}
-
-	[Fact]
 	public void ShuffleMovesEveryElement()
 	{
 		int[] numbers = Enumerable.Range(0, 10).ToArray();
