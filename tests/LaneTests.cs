@@ -264,6 +264,32 @@ public class LaneTests : GameTest
 		NoExceptions();
 	}
 
+	[Fact]
+	public void ThePauseSelectsByScriptTypeSendsItsMessagesAndFollowsTheNextScene()
+	{
+		Lane("Ann");
+		host.Click("ButtonCloseTuto");
+		WelnoVan.PauseController pause = MainCameraGame.instance.pauseController;
+		Trail trail = GameObject.Find("Trail").GetComponent<Trail>();
+		pause.activeFilterMask = ActiveFilterMask.BehaviourFilter | ActiveFilterMask.AdvanceOptions;
+		pause.selectedTypes = new List<TypeAttributes> { new TypeAttributes { script = new UnityEngine.Object { name = "Trail" } } };
+		pause.pauseActivatedWillPauseMessageCalls = new List<MessageAttributes> { new MessageAttributes { messageCall = "pauseMeNow" } };
+		pause.pauseDeactivatedMessageCalls = new List<MessageAttributes> { new MessageAttributes { messageCall = "unPauseMeNow" } };
+		host.Key(KeyCode.Escape);
+		Assert.True(!trail.enabled && trail.DontRecord);
+		Assert.True(MainCameraGame.instance.enabled && !Ball().GetComponent<Rigidbody>().isKinematic);
+		host.Key(KeyCode.Escape);
+		Assert.True(trail.enabled && !trail.DontRecord);
+
+		pause.levelDestroySettings = LevelDestroySettings.DontDestroyOnLoad;
+		pause.ResetMe();
+		pause.levelDestroySettings = LevelDestroySettings.DestroyComponentOnNextScene;
+		Player.LoadLevel(Scenes.Loading);
+		Run(Host.Frame);
+		Assert.Null(GameObject.Find("PauseController").GetComponent<WelnoVan.PauseController>());
+		NoExceptions();
+	}
+
 	// ---- the rules ----
 
 	[Fact]

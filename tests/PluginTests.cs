@@ -70,7 +70,7 @@ public class PluginTests : GameTest
 		Assert.Equal(new[] { "up/Core.getDebug() ()Z", "up/Core.getDebug() ()Z" }, Jni());
 		Player.RegisterLevel("PluginTestsEmpty", 99, () => { });
 		Player.LoadLevel("PluginTestsEmpty");
-		Assert.Single(((GameObject[])Object.FindObjectsOfType(typeof(GameObject))).Where(g => g.name == "AndroidEventHandler"));
+		Assert.Single((GameObject[])Object.FindObjectsOfType(typeof(GameObject)), g => g.name == "AndroidEventHandler");
 		Send("Inapp_onEmptyOrder", "");
 		Assert.Empty(first.Log);
 		Assert.Equal(new[] { "Inapp_onEmptyOrder()" }, second.Log);
