@@ -18,7 +18,6 @@ public class EZReplayManager : MonoBehaviour
 
 	public bool isRecording { get; private set; }
 	public bool isPlaying { get; private set; }
-	public int recordedFrames { get { return frames.Count; } }
 
 	void Awake() { singleton = this; }
 

@@ -39,10 +39,7 @@ public class UITexture : UIWidget
 
 public class UIFont : MonoBehaviour { }
 
-public class UIButton : MonoBehaviour
-{
-	public bool isEnabled = true;
-}
+public class UIButton : MonoBehaviour { }
 
 public class UIPanel : MonoBehaviour
 {

@@ -14,7 +14,6 @@ namespace UnityEngine
 		[SerializeField] float m_Aspect = -1;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 
 		public float depth { get { return m_Depth; } set { m_Depth = value; } }
 		/// <summary>Width over height of the screen unless set.</summary>
@@ -140,9 +139,7 @@ namespace UnityEngine
 	{
 		public Collision(Collider collider) { this.collider = collider; }
 		public Collider collider { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	[Flags]
@@ -182,10 +179,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
-		public Color color = Color.white;
-		public Texture mainTexture;
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { name = source.name; shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
+		public Material(Material source) { name = source.name; shader = source.shader; }
 	}
 
 	/// <summary>material is the renderer's own copy, made on first use; sharedMaterial is not.</summary>
@@ -261,20 +256,16 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { if (clip != null) Player.Sounds.Add(clip.name); isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) Player.Sounds.Add(oneShot.name); }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
 	}
 
 	public class AudioListener : Behaviour { }
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public class LensFlare : Behaviour { }
@@ -292,9 +283,7 @@ namespace UnityEngine
 	{
 		[SerializeField] bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool emit = true;
-		/// <summary>How many times Emit was called.</summary>
-		public int emitted;
-		public void Emit() { emitted++; }
+		/// <summary>Shows nothing.</summary>
+		public void Emit() { }
 	}
 }

@@ -186,7 +186,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random generator = new System.Random();
-		public static void InitState(int seed) { generator = new System.Random(seed); }
 		/// <summary>The int form excludes its maximum; an empty range gives min.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
