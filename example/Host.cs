@@ -171,10 +171,16 @@ namespace Example
 					break;
 				case "type": ok = words.Length > 1 && Type(words[1], third); break;
 				case "throw":
+					// A replay still playing ends first; the command returns once this throw's replay
+					// plays (Skip replay shows), or after 2 s when none plays or the game is over.
+					while (EZReplayManager.singleton != null && EZReplayManager.singleton.isPlaying) Player.Step(Frame);
+					Player.Step(Frame);
 					float x;
 					ok = words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
 						&& Throw(x, third.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList());
-					seconds = 2f;
+					for (float t = 0; ok && t < 2 && (ScoreManager.instance.GameIsOver || !EZReplayManager.singleton.isPlaying); t += Frame)
+						Player.Step(Frame);
+					seconds = 0;
 					break;
 				case "device": ok = words.Length > 1; if (ok) Device(words[1], third); break;
 				case "answer": ok = words.Length > 2; if (ok) Answer(words[1], third); break;

@@ -19,9 +19,11 @@ public class Pin : MonoBehaviour {
 		return hasFalled || Vector3.Angle(transform.up, Vector3.up) > FALL_ANGLE;
 	}
 
-	// Sent by PinManager.StopPin.
+	// Sent by PinManager.StopPin when the rack is readied for the next ball: the pins left
+	// standing get back the gravity that PinManager's freeze took.
 	void StopPin() {
 		Rigidbody body = GetComponent<Rigidbody>();
+		body.useGravity = true;
 		body.velocity = Vector3.zero;
 		body.angularVelocity = Vector3.zero;
 		body.Sleep();

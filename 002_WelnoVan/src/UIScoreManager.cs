@@ -100,15 +100,15 @@ public class UIScoreManager : MonoBehaviour
         setTableScore(player.Score.framesArray[8], LabelScore009Total, LabelScore00901, LabelScore00902);
         setTableScore(player.Score.framesArray[9], LabelScore010Total, LabelScore01001, LabelScore01002);
 
-        // Third tenth-frame throw: "X" for 10, "/" when the second and third throws add up to 10,
-        // and "-" until it is thrown. For example, 10, 7, 3 shows X, 7, /.
+        // Third tenth-frame throw: "X" for 10, "/" when, after a strike, it clears the pins that
+        // the second throw left standing, and "-" until it is thrown. For example, 10, 7, 3 shows X, 7, /.
         if (player.Score.framesArray[9].ThirdThrow > -1)
         {
             if (player.Score.framesArray[9].ThirdThrow == 10)
             {
                 LabelScore01003.text = "X";
             }
-            else if ((player.Score.framesArray[9].SecondThrow + player.Score.framesArray[9].ThirdThrow) == 10)
+            else if (player.Score.framesArray[9].FirstThrow == 10 && player.Score.framesArray[9].SecondThrow != 10 && (player.Score.framesArray[9].SecondThrow + player.Score.framesArray[9].ThirdThrow) == 10)
             {
                 LabelScore01003.text = "/";
             }
@@ -158,7 +158,7 @@ public class UIScoreManager : MonoBehaviour
 			
 			if (frame.SecondThrow > -1)
 			{
-				if ((frame.FirstThrow + frame.SecondThrow) == 10)
+				if (frame.FirstThrow != 10 && (frame.FirstThrow + frame.SecondThrow) == 10)
 				{
 					throw2.text = "/";
 				}
