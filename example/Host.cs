@@ -62,10 +62,13 @@ namespace Example
 			Player.Step(Frame);
 		}
 
-		/// <summary>Selects the input field, types the text and submits it.</summary>
+		/// <summary>Selects the input field, types the text and submits it; on a popup list, taps that item.</summary>
 		public bool Type(string name, string text)
 		{
 			GameObject go = GameObject.Find(name);
+			UIPopupList list = go == null ? null : go.GetComponent<UIPopupList>();
+			if (list != null && list.items.Contains(text)) list.selection = text;
+			if (list != null) return list.items.Contains(text);
 			UIInput input = go == null ? null : go.GetComponent<UIInput>();
 			if (input == null) return false;
 			UICamera.selectedObject = go;
