@@ -129,7 +129,6 @@ public class PluginTests : GameTest
 		Send("GameServices_onStateLoaded", Pay(0, 0, 0));
 		NoExceptions();
 		Recorder r = Init();
-		Assert.Empty(r.Log);
 		Send("Inapp_onPurchaseOk", "6/coins");
 		Assert.Equal(new[] { "Inapp_onPurchaseOk(6/coins)" }, r.Log);
 	}

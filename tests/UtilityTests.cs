@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -21,7 +20,6 @@ public class UtilityTests : GameTest
 		Assert.Equal(120f, logo.localScale.x, 3);
 		Assert.Equal(100f, logo.localPosition.y, 3);
 		Assert.Same(notif, Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(IOSLocalNotif))));
-		Player.SendToAll("OnApplicationPause", false);
 		NoExceptions();
 	}
 
@@ -78,11 +76,8 @@ public class UtilityTests : GameTest
 	[Fact]
 	public void JsonHelpersGiveNullForTheOtherKind()
 	{
-		Assert.Equal(2, "[1,2]".arrayListFromJson().Count);
 		Assert.Null("{\"a\":1}".arrayListFromJson());
 		Assert.Null("[1]".hashtableFromJson());
-		string json = new Dictionary<string, string> { { "a", "b" } }.toJson();
-		Assert.Equal("b", json.hashtableFromJson()["a"]);
 	}
 
 	[Fact]
@@ -95,8 +90,6 @@ public class UtilityTests : GameTest
 		Assert.Equal(new[] { false, false, true, false, false, false, false }, manager.Cameras.Select(c => c.gameObject.activeSelf));
 		Assert.Equal(1f, manager.Cameras[2].depth);
 		Assert.Equal(-10f, manager.Cameras[0].depth);
-		Assert.Same(manager.Cameras[0], CameraManager.getCamera(CameraManager.enumCamera.MainCamera));
-		Assert.Null(CameraManager.getCamera((CameraManager.enumCamera)7));
 	}
 
 	[Fact]

@@ -53,12 +53,20 @@ public class WebTests : GameTest
 		host.Start();
 		Assert.Equal(new[] { "Mini Golf", "Air Hockey", "Darts" }, Host.Screen().Skip(2));
 		Assert.True(GameObject.Find("0002button/Icon").GetComponent<UITexture>().mainTexture != null);
+		float listX = GameObject.Find("ScrollView").transform.localPosition.x;
 		Run(3);
+		Assert.True(GameObject.Find("ScrollView").transform.localPosition.x < listX - 20);
 		Assert.Equal("100%", GameObject.Find("LabelProgress").GetComponent<UILabel>().text);
 		host.Click("0002button");
 		Run(0.2f);
 		Assert.Equal(new[] { Darts }, Player.OpenedURLs);
 		Assert.Contains("POST /api/mmusiaph.ashx di= a=cph lng=en pn=com.renrivan.game.Bowling3D pn2=com.renrivan.game.Darts os=android", ServerLog());
+
+		// A second start reads the icons from the disk cache.
+		string log = ServerLog();
+		host.Start();
+		Assert.True(GameObject.Find("0002button/Icon").GetComponent<UITexture>().mainTexture != null);
+		Assert.DoesNotContain("/icons/", ServerLog().Substring(log.Length));
 		NoExceptions();
 	}
 
@@ -219,7 +227,7 @@ public class WebTests : GameTest
 		if (title == null) return;
 		host.Click("ButtonDownload");
 		Run(0.2f);
-		Assert.Equal(zalrivia.Instance.api.promo.First(p => p.promoTitle == title).promoUrl, Player.OpenedURLs.Single());
+		Assert.Equal("market://details?id=com.renrivan.game." + title.Substring(4).Replace(" ", ""), Player.OpenedURLs.Single());
 		Assert.Contains("a=clickpromo", ServerLog());
 		Assert.DoesNotContain("Try", string.Join(" ", Host.Screen()));
 	}

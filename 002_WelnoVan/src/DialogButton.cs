@@ -27,15 +27,12 @@ public class DialogButton : MonoBehaviour
 	public ButtonEvent handler;
 
 	private bool activated;
-	private float _alpha = 1f;
 
 	/// <summary>
-	/// Set on every widget under the button's object.
+	/// Set on every widget of contener and its children, inactive ones included.
 	/// </summary>
 	public float alpha {
-		get { return _alpha; }
 		set {
-			_alpha = value;
 			foreach( UIWidget widget in contener.GetComponentsInChildren<UIWidget>(true) ) {
 				widget.alpha = value;
 			}

@@ -15,7 +15,6 @@ public class UIWidget : MonoBehaviour
 public class UILabel : UIWidget
 {
 	[SerializeField] string mText = string.Empty;
-	public UIFont font;
 	public string text { get { return mText; } set { mText = value ?? string.Empty; } }
 
 	/// <summary>The printed size in units of the label's scale: about 0.6 per character, one per line.</summary>
@@ -49,9 +48,8 @@ public class UIPanel : MonoBehaviour
 
 public class UIRoot : MonoBehaviour
 {
-	/// <summary>0 keeps one unit per pixel; else the screen is scaled to this height.</summary>
-	public int manualHeight;
-	public float pixelSizeAdjustment { get { return manualHeight > 0 ? (float)manualHeight / Screen.height : 1f; } }
+	/// <summary>One UI unit per screen pixel.</summary>
+	public float pixelSizeAdjustment { get { return 1f; } }
 }
 
 /// <summary>Lays its active children out in name order, one cell apart.</summary>

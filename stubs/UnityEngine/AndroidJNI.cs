@@ -108,7 +108,6 @@ namespace UnityEngine
 		public static void CallStaticVoidMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { Call(clazz, methodID, args); }
 		public static bool CallStaticBooleanMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return Convert.ToBoolean(Call(clazz, methodID, args) ?? false); }
 		public static int CallStaticIntMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return Convert.ToInt32(Call(clazz, methodID, args) ?? 0); }
-		public static float CallStaticFloatMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return Convert.ToSingle(Call(clazz, methodID, args) ?? 0f, System.Globalization.CultureInfo.InvariantCulture); }
 		public static string CallStaticStringMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { object a = Call(clazz, methodID, args); return a == null ? null : Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture); }
 	}
 }

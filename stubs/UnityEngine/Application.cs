@@ -39,7 +39,6 @@ namespace UnityEngine
 
 		/// <summary>The level is loaded at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Player.RequestLoad(name); }
-		public static void LoadLevel(int index) { Player.RequestLoad(Player.LevelName(index)); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Player.LoadAsync(name); }
 		public static AsyncOperation LoadLevelAsync(int index) { return Player.LoadAsync(Player.LevelName(index)); }
 
@@ -108,7 +107,6 @@ namespace UnityEngine
 			if (!File.Exists(file) || !type.IsAssignableFrom(typeof(TextAsset))) return null;
 			return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
 		}
-		public static Object Load(string path) { return Load(path, typeof(TextAsset)); }
 	}
 
 	public static class Debug
@@ -147,9 +145,8 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public Touch(int fingerId, Vector2 position, TouchPhase phase) { this.fingerId = fingerId; this.position = position; this.phase = phase; deltaPosition = Vector2.zero; }
+		public Touch(int fingerId, Vector2 position, TouchPhase phase) { this.fingerId = fingerId; this.position = position; this.phase = phase; }
 	}
 
 	/// <summary>What the host set for this frame; keys, clicks and touches last one frame.</summary>

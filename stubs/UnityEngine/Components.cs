@@ -63,7 +63,6 @@ namespace UnityEngine
 		[SerializeField] bool m_Enabled = true;
 		public bool isTrigger;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		/// <summary>The distance along the ray to this collider's bounds, or -1.</summary>
 		internal virtual float Hit(Ray ray) { return -1; }
@@ -186,10 +185,8 @@ namespace UnityEngine
 	/// <summary>material is the renderer's own copy, made on first use; sharedMaterial is not.</summary>
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material m_Material;
 		bool ownCopy;
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; ownCopy = false; } }
 		public Material material {
 			get {
@@ -209,21 +206,14 @@ namespace UnityEngine
 
 	public enum TextureFormat { ARGB32, RGB24 }
 
-	public class Texture : Object
-	{
-		public virtual int width { get { return 0; } }
-		public virtual int height { get { return 0; } }
-	}
+	public class Texture : Object { }
 
 	/// <summary>LoadImage keeps the bytes; EncodeToPNG gives them back.</summary>
 	public class Texture2D : Texture
 	{
-		readonly int w, h;
 		byte[] data = new byte[0];
-		public Texture2D(int width, int height) { w = width; h = height; }
+		public Texture2D(int width, int height) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		public override int width { get { return w; } }
-		public override int height { get { return h; } }
 		public bool LoadImage(byte[] bytes) { data = bytes ?? new byte[0]; return data.Length > 0; }
 		public byte[] EncodeToPNG() { return data; }
 	}
@@ -238,12 +228,10 @@ namespace UnityEngine
 	public class GUITexture : GUIElement
 	{
 		public Rect pixelInset;
-		public Texture texture;
 	}
 
 	public class GUIText : GUIElement
 	{
-		public string text = string.Empty;
 		public Font font;
 		public int fontSize;
 	}
@@ -255,10 +243,7 @@ namespace UnityEngine
 	/// <summary>Plays nothing; each clip played is written to Player.Sounds.</summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public bool isPlaying { get; private set; }
-		public void Play() { if (clip != null) Player.Sounds.Add(clip.name); isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) Player.Sounds.Add(oneShot.name); }
 	}
 
@@ -276,7 +261,6 @@ namespace UnityEngine
 		public bool isPlaying { get { return m_Playing; } }
 		public void Play() { m_Playing = true; }
 		public void Pause() { m_Playing = false; }
-		public void Stop() { m_Playing = false; }
 	}
 
 	public class ParticleEmitter : Component

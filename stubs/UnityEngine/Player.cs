@@ -139,7 +139,6 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
 		public static void MouseDown(Vector2 position) { Input.mousePosition = position; Input.mouseHeld = true; Input.mouseDown = true; }
-		public static void MouseMove(Vector2 position) { Input.mousePosition = position; }
 		public static void MouseUp(Vector2 position) { Input.mousePosition = position; Input.mouseHeld = false; Input.mouseUp = true; }
 		public static void SetTouches(params Touch[] touches) { Input.touchList = touches.ToList(); }
 
@@ -344,9 +343,9 @@ namespace UnityEngine
 	{
 		static readonly List<Coroutine> running = new List<Coroutine>();
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner, methodName = name, waitingFor = Coroutine.NotWaiting };
+			Coroutine c = new Coroutine { owner = owner, waitingFor = Coroutine.NotWaiting };
 			c.stack.Push(routine);
 			if (!owner.gameObject.activeInHierarchy)
 			{

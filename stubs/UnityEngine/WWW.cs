@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		public static string redirect = Environment.GetEnvironmentVariable("WWW_REDIRECT");
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { AutomaticDecompression = System.Net.DecompressionMethods.None }) { Timeout = TimeSpan.FromSeconds(10) };
@@ -25,7 +25,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, null) { }
 
 		/// <summary>POST when there is data, GET otherwise.</summary>
 		public WWW(string url, byte[] postData, Dictionary<string, string> requestHeaders)
@@ -86,7 +85,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public void Dispose() { }
 	}
 
 	public class WWWForm
@@ -97,9 +95,6 @@ namespace UnityEngine
 		/// <summary>The fields, URL-encoded.</summary>
 		public byte[] data {
 			get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value ?? "")))); }
-		}
-		public Dictionary<string, string> headers {
-			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
 		}
 	}
 }
