@@ -174,9 +174,9 @@ namespace Example
 					break;
 				case "type": ok = words.Length > 1 && Type(words[1], third); break;
 				case "throw":
-					// A replay still playing ends first; the command returns once this throw's replay
-					// plays (Skip replay shows), or after 2 s when none plays or the game is over.
-					while (EZReplayManager.singleton != null && EZReplayManager.singleton.isPlaying) Player.Step(Frame);
+					// A replay still playing ends first (within 2 s; a paused one does not); the command returns once
+					// this throw's replay plays (Skip replay shows), or after 2 s when none plays or the game is over.
+					for (float t = 0; t < 2 && EZReplayManager.singleton != null && EZReplayManager.singleton.isPlaying; t += Frame) Player.Step(Frame);
 					Player.Step(Frame);
 					float x;
 					ok = words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
