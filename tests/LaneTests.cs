@@ -129,6 +129,16 @@ public class LaneTests : GameTest
 		Assert.Equal("Ann BallAnn", Current());
 		Rolls("5");
 		Assert.Equal("Bob BallBob", Current());
+
+		// Players cleared and added again get their own cards, and the turn starts over.
+		ScoreManager.instance.clearPlayers();
+		ScoreManager.instance.addPlayer("Dan");
+		ScoreManager.instance.HighLightPlayer();
+		ScoreManager.instance.displayScore();
+		Run(0.1f);
+		UIScoreManager card = (UIScoreManager)Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(UIScoreManager)));
+		Assert.Equal("Dan", card.LabelName.text);
+		Assert.Equal(Color.red, card.LabelName.color);
 		NoExceptions();
 	}
 
@@ -238,6 +248,12 @@ public class LaneTests : GameTest
 		Assert.All(scripts, s => Assert.True(s.enabled));
 		Assert.Equal(5, trail.time);
 		Assert.True(particles.isPlaying);
+
+		// A particle system destroyed after its listing was made is left out when the listing pauses again.
+		PausingListing listing = MainCameraGame.instance.pauseController.GetFilteredPauseProtocols(particles.gameObject);
+		UnityEngine.Object.DestroyImmediate(particles);
+		listing.Pause();
+		Assert.Empty(listing.currentlyPauseList);
 		NoExceptions();
 	}
 

@@ -35,12 +35,12 @@ public class UtilityTests : GameTest
 	}
 
 	[Fact]
-	public void ShuffleMovesEveryElement()
+	public void ShuffleGivesEveryOrder()
 	{
 		int[] numbers = Enumerable.Range(0, 10).ToArray();
 		Assert.Same(numbers, Common.RandomizeIntArray(numbers));
 		Assert.Equal(Enumerable.Range(0, 10), numbers.OrderBy(n => n));
-		Assert.All(Enumerable.Range(0, 10), i => Assert.NotEqual(i, numbers[i]));
+		Assert.Equal(6, Enumerable.Range(0, 300).Select(_ => string.Concat(Common.RandomizeIntArray(new[] { 0, 1, 2 }))).Distinct().Count());
 	}
 
 	[Fact]

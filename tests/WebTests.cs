@@ -61,6 +61,7 @@ public class WebTests : GameTest
 		Run(0.2f);
 		Assert.Equal(new[] { Darts }, Player.OpenedURLs);
 		Assert.Contains("POST /api/mmusiaph.ashx di= a=cph lng=en pn=com.renrivan.game.Bowling3D pn2=com.renrivan.game.Darts os=android", ServerLog());
+		Assert.StartsWith("https://", MagmaIntroScreen.apiUrl);
 
 		// A second start reads the icons from the disk cache.
 		string log = ServerLog();
@@ -88,6 +89,7 @@ public class WebTests : GameTest
 	{
 		OpenHome();
 		Assert.Contains("POST /api/zalrivia.ashx di= lng=en lid=0 ver=1 pn=com.renrivan.game.Bowling3D", ServerLog());
+		Assert.StartsWith("https://", zalrivia.apiUrl);
 		Assert.True(GameObject.Find("ZALRIVIAAppOfDay").GetComponent<UITexture>().mainTexture != null);
 		host.Click("ZALRIVIAAppOfDay");
 		zalrivia.Instance.showNews();

@@ -68,7 +68,7 @@ public class AppOfTheDay : MonoBehaviour {
 		
 		if(parts.Length == 4){
 		
-			Debug.Log("Load Icon URL : "+ url);
+			Debug.Log("Load Icon URL : "+ parts[1]);
 			
 			url = parts[1];		
 			idAppOfDay = parts[2];

@@ -366,14 +366,13 @@ public class Common
 
 	/// <summary>
 	/// Shuffles in place and returns the same array. The int overload of Random.Range excludes its
-	/// upper bound, so x is always below i and no element of an array longer than one stays in its
-	/// slot.
+	/// upper bound, so i + 1 lets x be i itself and every order is as likely.
 	/// </summary>
 	public static int[] RandomizeIntArray( int [] iarray )
 	{
 		for( int i = iarray.Length-1; i > 0; i-- )
 		{
-			int x = UnityEngine.Random.Range( 0, i );
+			int x = UnityEngine.Random.Range( 0, i + 1 );
 			
 			// swap
 			int tmp = iarray[i];
@@ -633,7 +632,7 @@ public class Common
 			float screenWidth = Screen.width / Screen.dpi;
 			float screenHeight = Screen.height / Screen.dpi;
 			double diag = Mathf.Sqrt((screenWidth*screenWidth) + (screenHeight*screenHeight));
-			return diag >= 6d;
+			return diag >= 6d && !double.IsInfinity(diag);
 		}
 		catch(Exception)
 		{

@@ -248,7 +248,7 @@ public class DialogBox : MonoBehaviour {
 				_labelDecal = LABEL_DECAL;
 			} else {
 				title.gameObject.SetActive(false);
-				_labelDecal = LABEL_DECAL;
+				_labelDecal = 0;
 			}
 		}
 	}
@@ -314,7 +314,7 @@ public class DialogBox : MonoBehaviour {
 		_f = 0;
 		_delay = delay;
 		_state = STATE_SHOW;
-		setButtonsAlpha(hasValid ? 0 : 1);
+		setButtonsAlpha(0);
 		
 		if( title.gameObject.activeSelf || label.gameObject.activeSelf ) {
 			// Example: label scale 20 × 5 lines + 126 + 32 = 258, plus the title height, plus 24

@@ -62,7 +62,7 @@ public class GestureScript : MonoBehaviour {
 			return;			
 		}
 		
-		if (moveFingerIndex != fingerIndex) {
+		if (moveFingerIndex == -1) {
 			// we don't want to change the moving finger while moving!
 			moveFingerIndex = fingerIndex;
 			moveStartPosition = fingerPos;
@@ -78,6 +78,7 @@ public class GestureScript : MonoBehaviour {
 		if (moveFingerIndex == fingerIndex) {
 			// End of the movement
 			moveEndPosition = fingerPos;
+			moveFingerIndex = -1;
 		}
 	}
 	

@@ -64,14 +64,12 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
 		if ( string.IsNullOrEmpty(url)){
             b = new byte[0];
 		}
-		
-		if (isUrlInCache(url)){
+		else if (isUrlInCache(url)){
 			string fname = getFilename(url);
             if (fname == string.Empty) b = new byte[0];
-			System.IO.FileStream fs = System.IO.File.OpenRead ( Application.persistentDataPath + "/imgcache/" + fname );
-			b = ReadFully(fs);
-			if ( targetNotify != null )
-                targetNotify.SendMessage(callbackFunction, SendMessageOptions.DontRequireReceiver);
+			using (System.IO.FileStream fs = System.IO.File.OpenRead ( Application.persistentDataPath + "/imgcache/" + fname )) {
+				b = ReadFully(fs);
+			}
 		}else{
 			WWW www = new WWW(url);
 			yield return www;
@@ -84,6 +82,8 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
                 b = new byte[0];
 			}
 		}
+		if ( targetNotify != null )
+            targetNotify.SendMessage(callbackFunction, SendMessageOptions.DontRequireReceiver);
 		if (b.Length > 10) obj.setImageAndLabelInList( b, appName, urlMarket );
         else obj.setImageAndLabelInList( null , appName, urlMarket);
     }
@@ -120,6 +120,8 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
             {
                 if ("abcdefghijklmnopqrstuvwxyz1234567890".Contains(c.ToString()))
                     sAlphaNum.Append(c);
+                else
+                    sAlphaNum.Append(c < 256 ? "_" + ((int)c).ToString("x2") : "-" + ((int)c).ToString("x4"));
             }
             return sAlphaNum.ToString();
         }

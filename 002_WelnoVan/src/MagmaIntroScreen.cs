@@ -77,7 +77,7 @@ public class MagmaIntroScreen : MonoBehaviour {
 	
 	void Start() {
 		
-		apiUrl = "http://api.games-publisher.example/api/mmusiaph.ashx";
+		apiUrl = "https://api.games-publisher.example/api/mmusiaph.ashx";
 		
 		// This only logs. getAppPackageName still throws later when the name is empty, but "0" and
 		// "NOTSET" are sent to the server as they are.

@@ -79,11 +79,16 @@ public class ScoreManager : MonoBehaviour
     private bool gameIsOver;
 
     /// <summary>
-    /// Clears only the player list. The score cards built by addPlayer stay in UIScoreMangagers.
+    /// Clears the player list and destroys their score cards, so players added again get their own
+    /// cards at the same indexes; the turn goes back to the first player.
     /// </summary>
     public void clearPlayers()
     {
         players.Clear();
+        foreach (GameObject card in UIScoreMangagers)
+            Destroy(card);
+        UIScoreMangagers.Clear();
+        currentPlayerIndex = 0;
     }
 
     public void addPlayer(string name)
@@ -313,7 +318,7 @@ public class ScoreManager : MonoBehaviour
             if (frame.SecondThrow > -1)
             {
 
-                if ((frame.FirstThrow + frame.SecondThrow) == 10)
+                if (frame.FirstThrow != 10 && (frame.FirstThrow + frame.SecondThrow) == 10)
                 {
                     throw2.text = "/";
                 }

@@ -142,8 +142,8 @@ public class TextManager : MonoBehaviour {
 
 		string data;
 		// Reads msgid/msgstr pairs. For example, msgid "Share" (13 chars) gives Substring(7, 5) =
-		// "Share". A pair is stored only on a following line that starts with neither, so the last
-		// pair needs a trailing line. A duplicate key makes Add throw.
+		// "Share". A pair is stored on a following line that starts with neither, or at the end of
+		// the file. A duplicate key makes Add throw.
 		while ((data = stringReader.ReadLine ()) != null) {
 			System.Diagnostics.Debugger.Log(0, string.Empty, data);
 
@@ -158,6 +158,9 @@ public class TextManager : MonoBehaviour {
 				key = null;
 			}
 			
+		}
+		if (key != null && value != null) {
+			textTable.Add(key, value);
 		}
 		stringReader.Close ();
 		return true;

@@ -24,7 +24,7 @@ public class zalrivia : MonoBehaviour {
 	public string targetCallback;
 	
     private static zalrivia instance;
-	public static String apiUrl = "http://api.zalrivia-service.example/api/zalrivia.ashx";
+	public static String apiUrl = "https://api.zalrivia-service.example/api/zalrivia.ashx";
 	public bool notifAllowed = true;
 	public string RefererComplement = string.Empty;
 	

@@ -258,7 +258,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		[SerializeField] bool m_Playing = true;
-		public bool isPlaying { get { return m_Playing; } }
+		/// <summary>Throws once destroyed, as Unity does for a destroyed object's state.</summary>
+		public bool isPlaying { get { if (destroyed) throw new UnityException("The object of type 'ParticleSystem' has been destroyed but you are still trying to access it."); return m_Playing; } }
 		public void Play() { m_Playing = true; }
 		public void Pause() { m_Playing = false; }
 	}

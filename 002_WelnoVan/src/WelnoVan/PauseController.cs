@@ -318,8 +318,7 @@ namespace WelnoVan
 							data = attrib.objectData;
 						}
 						PauseMessageParameter message_param = new PauseMessageParameter(this, data);
-						// Unlike every other message call here, this one passes RequireReceiver.
-						pause_interpreter.SendMessage(attrib.messageCall, message_param, SendMessageOptions.RequireReceiver);
+						pause_interpreter.SendMessage(attrib.messageCall, message_param, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 
@@ -346,7 +345,7 @@ namespace WelnoVan
 				// Sent before the ShouldPause and IsValid check, so interpreters that end up not
 				// pausing still receive it.
 				pause_interpreter.SendMessage("PauseControllerWillPause", param, SendMessageOptions.DontRequireReceiver);
-					if(pause_interpreter.ShouldPause() && pause_interpreter.IsValid()) {
+					if(pause_interpreter.IsValid() && pause_interpreter.ShouldPause()) {
 						pause_interpreter.Pause();
 					}
 			}

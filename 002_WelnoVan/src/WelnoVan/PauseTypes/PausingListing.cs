@@ -65,7 +65,7 @@ namespace WelnoVan.PauseTypes
 			
 			foreach (IPauseProtocolInterpreter interpreter in pauseInterpreterList)
 			{
-				if (interpreter.ShouldPause () && interpreter.IsValid ())
+				if (interpreter.IsValid () && interpreter.ShouldPause ())
 				{
 					currentlyPauseList.Add (interpreter);
 				}
