@@ -90,6 +90,7 @@ namespace AndroidPlugin {
 			args [0].l = AndroidJNI.NewStringUTF (idstr);
 
 			AndroidJNI.CallStaticVoidMethod (classID, methods [5], args);			
+			AndroidJNI.DeleteLocalRef (args [0].l);
 		}
 
 

@@ -67,6 +67,7 @@ namespace UnityEngine
 
 		public static IntPtr NewStringUTF(string bytes) { return NewObject(bytes); }
 		public static IntPtr ToByteArray(byte[] array) { return NewObject(array == null ? null : (byte[])array.Clone()); }
+		public static void DeleteLocalRef(IntPtr obj) { javaObjects.Remove(obj); }
 
 		static object Call(IntPtr clazz, IntPtr methodID, jvalue[] args)
 		{
