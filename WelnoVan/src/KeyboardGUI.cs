@@ -16,25 +16,24 @@ public class KeyboardGUI : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // decalY walks along x and decalX down along y despite their names; the grid is 7 keys
-        // wide.
-        float decalY = -64.0f;
-        float decalX = 0;
+        // The grid is 7 keys wide.
+        float decalX = -64.0f;
+        float decalY = 0;
         int nbLignes = 0;
         Letters = new string[] {"A","B","C","D","E","F","G","H","I","J","K","L","M","N","O","P","Q","R","S","T","U","V","W","X","Y","Z","0","1","2","3","4","5","6","7","8","9"};
         for (int i = 0; i < Letters.Length; i++)
         {
             GameObject g = NGUITools.AddChild(gameObject, LetterABase.gameObject);
-            g.transform.localPosition = new Vector3(decalY, decalX,0);
+            g.transform.localPosition = new Vector3(decalX, decalY,0);
             g.transform.FindChild("LabelLetter").GetComponent<UILabel>().text = Letters[i];
             g.name = "Button" + Letters[i];
-            decalY += 64;
+            decalX += 64;
             nbLignes++;
             // 36 keys in rows of 7 give five full rows and a last row of one key, 9.
             if (nbLignes == 7)
             {
-                decalY = -64.0f;
-                decalX -= 64.0f;
+                decalX = -64.0f;
+                decalY -= 64.0f;
                 nbLignes = 0;
             }
         }

@@ -614,9 +614,9 @@ public class PluginScript : MonoBehaviour
 	/// throws IndexOutOfRangeException, and a type that is not a number throws FormatException.
 	/// </summary>
 	public void getTypeInApp(string str, out InAppType type, out string identifier){
-		string[] splaa = str.Split('/');
-		type = (InAppType)(int.Parse(splaa[0]));
-		identifier = splaa[1];
+		string[] parts = str.Split('/');
+		type = (InAppType)(int.Parse(parts[0]));
+		identifier = parts[1];
 	}
 	
 
@@ -660,12 +660,12 @@ public class PluginScript : MonoBehaviour
 	/// </summary>
 	public void retrievePrice(string idInApp)
 	{
-		string[] splaa = idInApp.Split('/');
+		string[] parts = idInApp.Split('/');
 		foreach (InApp data in listInApp) {
-			if(data.identifier == splaa[0]){
-				data.price = splaa[1];
+			if(data.identifier == parts[0]){
+				data.price = parts[1];
 				if (InAppPrice != null) {
-					InAppPrice(splaa[0], splaa[1]);
+					InAppPrice(parts[0], parts[1]);
 				}
 				break;
 			}

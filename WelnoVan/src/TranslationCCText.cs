@@ -20,8 +20,8 @@ public class TranslationCCText : MonoBehaviour {
         // translation; turning off translateMe keeps text such as player names as entered.
         if (GetComponent<UILabel>() != null && translateMe)
         {
-            string toto = GetComponent<UILabel>().text;
-            GetComponent<UILabel>().text = TextManager.GetText(toto);
+            string key = GetComponent<UILabel>().text;
+            GetComponent<UILabel>().text = TextManager.GetText(key);
         }
 	}
 

@@ -280,32 +280,32 @@ public class zalrivia : MonoBehaviour {
 		api.promo = new List<Promo>();
 		for (int i = 0; i < js.GetField("news").list.Count; i++) {
 			try {
-				ItemNews temp = new ItemNews();
-				temp.NewsID = (int)js.GetField("news").list[i].GetField("NewsID").n;
-				temp.NewsLanguage = js.GetField("news").list[i].GetField("NewsLanguage").str;
-				temp.NewsTitle = js.GetField("news").list[i].GetField("NewsTitle").str;
-				temp.NewsDesc = js.GetField("news").list[i].GetField("NewsDesc").str;
-				temp.NewsDate = DateTime.Parse (js.GetField("news").list[i].GetField("NewsDate").str );
-				temp.NewsUrlLink = js.GetField("news").list[i].GetField("NewsUrlLink").str;
-				temp.NewsUrlMarket = js.GetField("news").list[i].GetField("NewsUrlMarket").str;
-				if ( temp.NewsUrlMarket.Contains("?"))
-					temp.NewsUrlMarket = temp.NewsUrlMarket + "&-" + RefererComplement;
+				ItemNews news = new ItemNews();
+				news.NewsID = (int)js.GetField("news").list[i].GetField("NewsID").n;
+				news.NewsLanguage = js.GetField("news").list[i].GetField("NewsLanguage").str;
+				news.NewsTitle = js.GetField("news").list[i].GetField("NewsTitle").str;
+				news.NewsDesc = js.GetField("news").list[i].GetField("NewsDesc").str;
+				news.NewsDate = DateTime.Parse (js.GetField("news").list[i].GetField("NewsDate").str );
+				news.NewsUrlLink = js.GetField("news").list[i].GetField("NewsUrlLink").str;
+				news.NewsUrlMarket = js.GetField("news").list[i].GetField("NewsUrlMarket").str;
+				if ( news.NewsUrlMarket.Contains("?"))
+					news.NewsUrlMarket = news.NewsUrlMarket + "&-" + RefererComplement;
 				else 
-					temp.NewsUrlMarket = temp.NewsUrlMarket + "?-" + RefererComplement;
-				temp.imgUrl = js.GetField("news").list[i].GetField("NewsImgUrl").str;
-				api.news.Add(temp);
+					news.NewsUrlMarket = news.NewsUrlMarket + "?-" + RefererComplement;
+				news.imgUrl = js.GetField("news").list[i].GetField("NewsImgUrl").str;
+				api.news.Add(news);
 			} catch (Exception e) {}
 		}
 		
 		for (int i = 0; i < js.GetField("moregames").list.Count; i++) {
 			try {
-				ItemMoreGames temppp = new ItemMoreGames();
-				temppp.title = js.GetField("moregames").list[i].GetField("title").str;
-				temppp.urlImg = js.GetField("moregames").list[i].GetField("urlImg").str;
-				temppp.urlMarket = js.GetField("moregames").list[i].GetField("urlMarket").str;
-				temppp.pname = js.GetField("moregames").list[i].GetField("pname").str;
-				temppp.free = (int)js.GetField("moregames").list[i].GetField("free").n;
-				api.moregames.Add(temppp);
+				ItemMoreGames game = new ItemMoreGames();
+				game.title = js.GetField("moregames").list[i].GetField("title").str;
+				game.urlImg = js.GetField("moregames").list[i].GetField("urlImg").str;
+				game.urlMarket = js.GetField("moregames").list[i].GetField("urlMarket").str;
+				game.pname = js.GetField("moregames").list[i].GetField("pname").str;
+				game.free = (int)js.GetField("moregames").list[i].GetField("free").n;
+				api.moregames.Add(game);
 			} catch (Exception e) {}
 		}
 		

@@ -7,19 +7,19 @@ namespace WelnoVan.PauseTypes
 	/// </summary>
 	public struct ParticleEmitterPauseInterpreter : IPauseProtocolInterpreter
 	{
-		private ParticleEmitter myParticleSystem;
+		private ParticleEmitter myParticleEmitter;
 		private string myName;
 
 		public ParticleEmitterPauseInterpreter(ParticleEmitter component)
 		{
 			if (component)
 			{
-				myParticleSystem = component;
+				myParticleEmitter = component;
 				myName = component.name + " " + typeof (ParticleEmitter).ToString ();
 			}
 			else
 			{
-				myParticleSystem = null;
+				myParticleEmitter = null;
 				// A missing emitter gives an empty name here, not null.
 				myName = string.Empty;
 			}
@@ -33,7 +33,7 @@ namespace WelnoVan.PauseTypes
 
 		public bool IsValid ()
 		{
-			if (!myParticleSystem)
+			if (!myParticleEmitter)
 			{
 				return false;
 			}
@@ -44,17 +44,17 @@ namespace WelnoVan.PauseTypes
 		public bool ShouldPause ()
 		{
 			// Only an enabled emitter is collected for pausing.
-			return myParticleSystem.enabled;
+			return myParticleEmitter.enabled;
 		}
 
 		public void Pause ()
 		{
-			myParticleSystem.enabled = false;
+			myParticleEmitter.enabled = false;
 		}
 
 		public void Unpause ()
 		{
-			myParticleSystem.enabled = true;
+			myParticleEmitter.enabled = true;
 		}
 
 		/// <summary>
@@ -62,12 +62,12 @@ namespace WelnoVan.PauseTypes
 		/// </summary>
 		public override bool Equals (object compareMe)
 		{
-			return typeof(ParticleEmitterPauseInterpreter) == compareMe.GetType () && ((ParticleEmitterPauseInterpreter) compareMe).myParticleSystem == myParticleSystem;
+			return typeof(ParticleEmitterPauseInterpreter) == compareMe.GetType () && ((ParticleEmitterPauseInterpreter) compareMe).myParticleEmitter == myParticleEmitter;
 		}
 
 		public override int GetHashCode ()
 		{
-			return myParticleSystem.GetHashCode ();
+			return myParticleEmitter.GetHashCode ();
 		}
 
 		/// <summary>
