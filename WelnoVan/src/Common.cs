@@ -404,7 +404,7 @@ public class Common
 
 	public static Vector3 GetWorldPos(Vector2 screenPos)
 	{
-		Ray ray = Camera.main.ScreenPointToRay((Vector3) screenPos);
+		Ray ray = Camera.main.ScreenPointToRay(screenPos);
 		// Returns where the ray from Camera.main meets the plane z = 0. A ray parallel to that
 		// plane has direction.z 0, so k is not finite.
 		float k =  -ray.origin.z / ray.direction.z;

@@ -353,7 +353,7 @@ public class DialogBox : MonoBehaviour {
 		float sep = height / 2.0f;
 		// Clamped to at least 1 so the clip rect never has zero or negative height. For example,
 		// height 300 gives 174 and y = softness - 87.
-		float delta = Mathf.Clamp((float)height - MIN_HEIGHT, 1, maxHeight - MIN_HEIGHT);
+		float delta = Mathf.Clamp(height - MIN_HEIGHT, 1, maxHeight - MIN_HEIGHT);
 		float y = panel.clipSoftness.y - delta/2;
 		clipRange = panel.clipRange;
 		clipRange.y = y;	
@@ -451,7 +451,7 @@ public class DialogBox : MonoBehaviour {
 		if( (t/=d/2) < 1 ) {
 			return c/2*t*t + b;
 		}
-		float ts=(t-=1);
-		return -c/2 * (ts*(t-2) - 1) + b;
+		t -= 1;
+		return -c/2 * (t*(t-2) - 1) + b;
 	}
 }

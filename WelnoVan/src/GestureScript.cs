@@ -191,7 +191,7 @@ public class GestureScript : MonoBehaviour {
 		}
 		
 		GameObject obj = PickObject (startPos);
-		if (obj == (GameObject)BowlingBall) {
+		if (obj == BowlingBall) {
 			dragFingerIndex = fingerIndex;
 		}
 	}

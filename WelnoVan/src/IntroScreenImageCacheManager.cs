@@ -112,8 +112,7 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
         else
         {
             StringBuilder sAlphaNum = new StringBuilder();
-            string s = null;
-            s = Text.Trim().ToLower();
+            string s = Text.Trim().ToLower();
             //Parcours chaque caractère de la chaine de caractère
 
             foreach (char c in s)

@@ -135,7 +135,7 @@ public class MagmaIntroScreen : MonoBehaviour {
 				if (File.GetLastWriteTime(Application.persistentDataPath + "/mmusiaprehomejsoncache" ).AddMinutes(LORDANOR_INTROSCREEN_APIREQUESTTIME_MIN) > DateTime.Now ) {
 				Debug.Log ("Recup du json dans le cache !");
 					Debug.Log (File.GetLastWriteTime(Application.persistentDataPath + "/mmusiaprehomejsoncache" ));
-					Debug.Log (File.GetLastWriteTime(Application.persistentDataPath + "/mmusiaprehomejsoncache" ).AddMinutes(15));
+					Debug.Log (File.GetLastWriteTime(Application.persistentDataPath + "/mmusiaprehomejsoncache" ).AddMinutes(LORDANOR_INTROSCREEN_APIREQUESTTIME_MIN));
 					Debug.Log (DateTime.Now);
 					// Items are appended to apiPreHome.items, so a list already filled in the
 					// inspector keeps its entries and gets duplicates.
@@ -188,8 +188,7 @@ public class MagmaIntroScreen : MonoBehaviour {
 					// With no cache file and no network, jsonReady is never called, so no buttons
 					// appear and the list does not scroll. The scene can still be entered.
 					if(File.Exists(Application.persistentDataPath + "/mmusiaprehomejsoncache" ) ) {
-						string tmp  = null;
-						tmp = WorkAround.IO.File.ReadAllText(Application.persistentDataPath + "/mmusiaprehomejsoncache");
+						string tmp = WorkAround.IO.File.ReadAllText(Application.persistentDataPath + "/mmusiaprehomejsoncache");
 						if (tmp == null) {
 							tmp = www.text;
 						}

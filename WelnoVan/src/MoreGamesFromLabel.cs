@@ -9,8 +9,7 @@ using Nix.Text;
 public class MoreGamesFromLabel : MonoBehaviour {
 
     private void Awake() {
-        SystemLanguage tmpSys = Application.systemLanguage;
-        switch (tmpSys)
+        switch (Application.systemLanguage)
         {
             case SystemLanguage.English:
                 GetComponent<UILabel>().text = "More Games from";

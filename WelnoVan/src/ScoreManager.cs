@@ -125,15 +125,12 @@ public class ScoreManager : MonoBehaviour
     /// </summary>
     public void setScorePosition(){
 
-		int delta = (4 - UIScoreMangagers.Count);
-		int i = delta;
 		float ty = UIScoreMangagers[0].GetComponent<UIScoreManager>().ScorePanel.transform.localPosition.y;
 	
 		for(int s=0; s<UIScoreMangagers.Count;s++){
 			float deltaY = UIScoreMangagers[s].GetComponent<UIScoreManager>().ScoreBackground.transform.localScale.y;
 			deltaY *= UIScoreMangagers[s].GetComponent<UIScoreManager>().ScorePanel.transform.localScale.y;
 			UIScoreMangagers[s].GetComponent<UIScoreManager>().setScorePanelPosition(deltaY * (UIScoreMangagers.Count +1 - (s+1)), ty);
-			i--;
 		}
     }
 

@@ -123,8 +123,7 @@ public class TextManager : MonoBehaviour {
 		
 		string dataLanguage = "Languages/" + filename;
 		
-		TextAsset textAsset;
-		textAsset = Resources.Load(dataLanguage, typeof (TextAsset)) as TextAsset;
+		TextAsset textAsset = Resources.Load(dataLanguage, typeof (TextAsset)) as TextAsset;
 
 		if (textAsset == null) {
 			return false;

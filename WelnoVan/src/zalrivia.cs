@@ -237,8 +237,7 @@ public class zalrivia : MonoBehaviour {
 		        loadUrlParam(0, false);
 			} else {
 				if ( File.Exists(Application.persistentDataPath + "/mmusiajsoncache" ) ){
-					string str = null;
-					str = WorkAround.IO.File.ReadAllText( Application.persistentDataPath + "/mmusiajsoncache");
+					string str = WorkAround.IO.File.ReadAllText( Application.persistentDataPath + "/mmusiajsoncache");
 					if (str == null) {
 						str = www.text;
 					}
