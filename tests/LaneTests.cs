@@ -8,8 +8,8 @@ using WelnoVan.PauseTypes;
 using Xunit;
 
 /// <summary>
-/// The lane (JOBS.md 23 to 27) as its builder makes it: throws through the host, the cards, the end
-/// panel, the lane's buttons and the pause; then the rules of a game that they rest on.
+/// The lane as its builder makes it: throws through the host, the cards, the end panel, the lane's
+/// buttons and the pause; then the rules of a game that they rest on.
 /// </summary>
 public class LaneTests : GameTest
 {
@@ -73,10 +73,10 @@ public class LaneTests : GameTest
 
 	static bool Shows(string name) { return GameObject.Find(name) != null; }
 
-	// ---- the jobs ----
+	// ---- a game on the lane ----
 
 	[Fact]
-	public void Job23_AThrowRollsFromWhereTheBallIsAimedAndEndsWhenThePinsAreStill()
+	public void AThrowRollsFromWhereTheBallIsAimedAndEndsWhenThePinsAreStill()
 	{
 		Lane("Ann");
 		GameObject ball = Ball();
@@ -114,7 +114,7 @@ public class LaneTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_TheCardsScoreEachPlayersThrowsAndTheTurnPasses()
+	public void TheCardsScoreEachPlayersThrowsAndTheTurnPasses()
 	{
 		Lane("Ann", "Bob", "Cid");
 		Assert.Equal("Ann BallAnn", Current());
@@ -143,7 +143,7 @@ public class LaneTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_TheEndPanelRanksThePlayersAndTheScoresAndCountersAreKept()
+	public void TheEndPanelRanksThePlayersAndTheScoresAndCountersAreKept()
 	{
 		Player.JavaAnswers["up/GameServices.isSignedIn"] = true;
 		Lane("Ann", "Bob");
@@ -165,7 +165,7 @@ public class LaneTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_TheLaneButtonsPauseSkipRateAndLeave()
+	public void TheLaneButtonsPauseSkipRateAndLeave()
 	{
 		Lane("Ann");
 		Assert.True(Shows("PanelTuto"));
@@ -219,7 +219,7 @@ public class LaneTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_ThePauseStopsTheLanesBodiesAndScriptsAndKeepsTheUILive()
+	public void ThePauseStopsTheLanesBodiesAndScriptsAndKeepsTheUILive()
 	{
 		Lane("Ann");
 		host.Click("ButtonCloseTuto");

@@ -8,8 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The Android plugin's jobs (JOBS.md 1 to 9) as the game calls them: the JNI calls that reach the
-/// device, and the Java side's callbacks through AndroidEventHandler to the game's handler.
+/// The Android plugin as the game calls it: the JNI calls that reach the device, and the Java side's callbacks through AndroidEventHandler to the game's handler.
 /// </summary>
 public class PluginTests : GameTest
 {

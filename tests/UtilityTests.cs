@@ -4,7 +4,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The helpers that the jobs rest on: Common, MiniJsonExtensions, CameraManager, GlobalVariables, Trail, SpriteResize, IOSLocalNotif.</summary>
+/// <summary>The helpers that the game rests on: Common, MiniJsonExtensions, CameraManager, GlobalVariables, Trail, SpriteResize, IOSLocalNotif.</summary>
 public class UtilityTests : GameTest
 {
 	[Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The publisher's web parts (JOBS.md 13, 20, 30): the intro screen's list of games, the app of the
+/// The publisher's web parts: the intro screen's list of games, the app of the
 /// day and the cross-promotion component zalrivia, against ApiServer serving example/data.
 /// </summary>
 public class WebTests : GameTest
@@ -45,7 +45,7 @@ public class WebTests : GameTest
 		Player.LoadLevel("Zalrivia");
 	}
 
-	// ---- the jobs ----
+	// ---- the intro, the app of the day, zalrivia ----
 
 	[Fact]
 	public void IntroListsGamesWithIconsOpensStoreAndReportsClick()
