@@ -292,9 +292,9 @@ public class Common
 		int iTime = (int)(elapsed * 100);
 		int minutes = iTime / (60 * 100);
 		int seconds = (iTime % (60 * 100)) / 100;
-		int logSeconds = (iTime % 100);
+		int hundredths = (iTime % 100);
 		if (withMilisec)
-			return String.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, logSeconds);
+			return String.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, hundredths);
 		else
 			return String.Format("{0:00}:{1:00}", minutes, seconds);
 	}

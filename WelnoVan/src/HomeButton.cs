@@ -191,8 +191,7 @@ public class HomeButton : MonoBehaviour {
 			// The "Share" template gets %1s replaced by the app name and %2s by the short link.
 			// For example, "Play %1s: %2s" becomes "Play <app name>: <link>". If the key is
 			// missing, GetText returns "Share" and neither replacement applies.
-			string mm_share="Share";
-			string share=TextManager.GetText(mm_share);
+			string share=TextManager.GetText("Share");
 			share=share.Replace("%1s", TextManager.GetText("app_name"));
 			share=share.Replace("%2s", googl);
 			PluginScript.Instance.share(share, TextManager.GetText("app_name"), TextManager.GetText("app_name"), miniSite);

@@ -100,8 +100,8 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
     }
 	
 	public static void WriteFully(string path, byte[] bytes){
-		using( System.IO.FileStream fcsw = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read) ){
-			fcsw.Write(bytes, 0, bytes.Length);
+		using( System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read) ){
+			fs.Write(bytes, 0, bytes.Length);
 		}
 	}
 

@@ -19,7 +19,7 @@ public class KeyboardGUI : MonoBehaviour
         // The grid is 7 keys wide.
         float decalX = -64.0f;
         float decalY = 0;
-        int nbLignes = 0;
+        int nbColonnes = 0;
         Letters = new string[] {"A","B","C","D","E","F","G","H","I","J","K","L","M","N","O","P","Q","R","S","T","U","V","W","X","Y","Z","0","1","2","3","4","5","6","7","8","9"};
         for (int i = 0; i < Letters.Length; i++)
         {
@@ -28,13 +28,13 @@ public class KeyboardGUI : MonoBehaviour
             g.transform.FindChild("LabelLetter").GetComponent<UILabel>().text = Letters[i];
             g.name = "Button" + Letters[i];
             decalX += 64;
-            nbLignes++;
+            nbColonnes++;
             // 36 keys in rows of 7 give five full rows and a last row of one key, 9.
-            if (nbLignes == 7)
+            if (nbColonnes == 7)
             {
                 decalX = -64.0f;
                 decalY -= 64.0f;
-                nbLignes = 0;
+                nbColonnes = 0;
             }
         }
     }

@@ -178,7 +178,7 @@ public class MagmaIntroScreen : MonoBehaviour {
         }
 		else {
 			Debug.LogError(www.error);
-				// trycount goes 0, 1, 2, 3 before it exceeds 2, so there are up to four retries
+				// A retry is made while trycount is 0, 1 or 2, so there are up to three retries
 				// after the first failure, each 0.5 s apart and each a new request.
 				if (trycount <= 2) {
 					trycount = trycount + 1;
